@@ -1,0 +1,9 @@
+namespace GlobalInfo
+{
+	public enum AILevel
+	{
+		Easy,
+		Normal,
+		Hard
+	}
+}
