@@ -1312,6 +1312,11 @@ public class GameManager : MonoBehaviour {
 				cameraHandler.GetComponent<AdventureRig>().enabled = true;
 				mainCharacter.gameObject.SetActive(true);				
                 break;
+			case 6:
+				mainCharacter.GetComponent<AdventureController>().enabled = true;
+				cameraHandler.GetComponent<AdventureRig>().enabled = true;
+				mainCharacter.gameObject.SetActive(true);		
+                break;
 		}
 		
 		actionCamera.SetActive(false);
