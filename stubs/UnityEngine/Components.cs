@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 
 		// The active camera tagged MainCamera.
 		public static Camera main
@@ -80,7 +80,7 @@ namespace UnityEngine
 	// Walks its object straight toward the destination at its speed.
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f;
+		float speed = 3.5f;
 		Vector3 destination;
 		bool moving;
 

@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, int>> doomed = new List<KeyValuePair<Object, int>>();
 		static readonly Dictionary<(System.Type, string, System.Type), MethodInfo> methods = new Dictionary<(System.Type, string, System.Type), MethodInfo>();
 
-		public static void Log(string line)
+		internal static void Log(string line)
 		{
 			if (!loading) System.Console.WriteLine("[" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "] " + line);
 		}

@@ -36,11 +36,6 @@ namespace UnityEngine
 			float d = from.magnitude * to.magnitude;
 			return d < 1e-15f ? 0 : (float)(System.Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * 180 / System.Math.PI);
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
-		}
 	}
 
 	public struct Quaternion

@@ -166,7 +166,7 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 

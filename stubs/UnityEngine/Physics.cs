@@ -33,7 +33,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1;
-		public Vector3 velocity;
+		internal Vector3 velocity;
 		internal Collider touching;
 
 		public void AddForce(Vector3 force) { velocity = velocity + force * (Time.deltaTime / mass); }

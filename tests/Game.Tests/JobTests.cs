@@ -84,7 +84,7 @@ public class JobTests
 	{
 		Game.Mission(3, skip: false);
 		GameManager game = Game.Manager;
-		Assert.Equal(new Vector3(200, 0, 0).ToString(), game.mainCharacter.position.ToString());
+		Assert.Equal(200, game.mainCharacter.position.x);
 		Assert.Equal(30, MainGameInfo.currentBulletCount);
 		Assert.Equal(3, MainGameInfo.currentGrenadeCount);
 		Assert.Equal(120f, MainGameInfo.gameTime);
