@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using com.ootii.Cameras;
 using GlobalInfo;
 using UnityEngine;
@@ -255,6 +256,7 @@ public class JobTests
 		Game.Mission(2);
 		Game.Do("wait 40");
 		Assert.Null(Game.Find("Player"));
+		Assert.Single(Regex.Matches(Game.Printed, "sound levelFailure"));
 		Assert.NotNull(Game.Find("level_Fails_no_Health"));
 		Assert.NotNull(Game.Find("failPanel"));
 		Game.Do("tap OnReplayButtonPressed", "wait 1.2");

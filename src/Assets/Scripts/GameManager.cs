@@ -1122,8 +1122,8 @@ public class GameManager : MonoBehaviour {
 		{	
 			mainCharacter.gameObject.SetActive(false);
 		}
-		yield return new WaitForSeconds(3f);
 		GlobalInfo.MainGameInfo.pauseFlag = true;
+		yield return new WaitForSeconds(3f);
 		backgroundPanel.SetActive(true);
 		backgroundPanel.GetComponent<TweenAlpha>().PlayForward();
 		
