@@ -15,6 +15,7 @@ static class Game
 	{
 		PlayerPrefs.SetInt("MaxLevels", progress);
 		GlobalInfo.MainGameInfo.soundFlag = true;
+		Input.axes.Clear();
 		System.Console.SetOut(printed = new StringWriter());
 		Host.Start();
 		Do("wait 0.1");

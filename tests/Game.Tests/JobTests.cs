@@ -101,6 +101,9 @@ public class JobTests
 		Assert.Equal("Mission 3", Game.Find<UILabel>("missionNumber").text);
 		Assert.NotNull(Game.Find("myTouchController"));
 		Assert.True(game.cameraHandler.GetComponent<AdventureRig>().enabled);
+		Game.Do("axis Horizontal 1", "axis Vertical -1", "wait 0.1");
+		Assert.Contains("sound human_running_Sound", Game.Printed);
+		Assert.Equal(1, Game.Find<Animator>("Player").GetFloat("InputMagnitude"));
 	}
 
 	[Fact]

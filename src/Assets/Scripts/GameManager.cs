@@ -315,7 +315,7 @@ public class GameManager : MonoBehaviour {
 		GlobalInfo.MainGameInfo.chVer_Speed = Mathf.Clamp(GlobalInfo.MainGameInfo.chVer_Speed, -1, 1);
 		GlobalInfo.MainGameInfo.chHor_Speed = Mathf.Clamp(GlobalInfo.MainGameInfo.chHor_Speed, -1, 1);
 		
-		if(GlobalInfo.MainGameInfo.chVer_Speed + GlobalInfo.MainGameInfo.chHor_Speed != 0){
+		if(GlobalInfo.MainGameInfo.chVer_Speed != 0 || GlobalInfo.MainGameInfo.chHor_Speed != 0){
 			if(!mainAudioSource.isPlaying){
 				mainAudioSource.volume = 1;
 				mainAudioSource.clip = human_running_Sound;

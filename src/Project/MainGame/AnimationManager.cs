@@ -108,7 +108,7 @@ public class AnimationManager : MonoBehaviour {
 	}
 	
 	void SetAnimSpeed () {
-		if (GlobalInfo.MainGameInfo.chHor_Speed + GlobalInfo.MainGameInfo.chVer_Speed != 0) {
+		if (GlobalInfo.MainGameInfo.chHor_Speed != 0 || GlobalInfo.MainGameInfo.chVer_Speed != 0) {
 			animator.SetFloat ("InputMagnitude", 1);
 		} else {
 			animator.SetFloat ("InputMagnitude", 0);
