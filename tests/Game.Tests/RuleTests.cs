@@ -18,6 +18,9 @@ public class RuleTests
 		Shoot(enemy, head);
 		Shoot(enemy, body);
 		Assert.Equal(30 - 9 - 3 - 7.5f - 2.5f, enemy.health);
+		enemy.SendMessage("OnDamage", body, SendMessageOptions.DontRequireReceiver);
+		Shoot(enemy, head);
+		Assert.Equal(30 - 9 - 3 - 7.5f - 2.5f - 2.5f - 7.5f, enemy.health);
 	}
 
 	// A shot from GameManager, once the enemy's last hit has played out.

@@ -266,11 +266,11 @@ public class AIBehaviour : MonoBehaviour {
 			return;
 		}
 
+		hittedLocalPos = transform.InverseTransformPoint (pt);
 		if (!bloodAction) {
 			bloodAction = true;
 			bloodParticle.SetActive (true);
 			bloodParticle.transform.position = pt;
-			hittedLocalPos = transform.InverseTransformPoint (pt);
 			StartCoroutine (CreateBlood ());
 		}
 
