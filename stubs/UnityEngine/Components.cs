@@ -42,12 +42,6 @@ namespace UnityEngine
 			object value;
 			return parameters.TryGetValue(name, out value) && (bool)value;
 		}
-
-		public float GetFloat(string name)
-		{
-			object value;
-			return parameters.TryGetValue(name, out value) ? (float)value : 0;
-		}
 	}
 
 	public class AudioClip : Object { }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using com.ootii.Cameras;
 using GlobalInfo;
@@ -103,7 +105,8 @@ public class JobTests
 		Assert.True(game.cameraHandler.GetComponent<AdventureRig>().enabled);
 		Game.Do("axis Horizontal 1", "axis Vertical -1", "wait 0.1");
 		Assert.Contains("sound human_running_Sound", Game.Printed);
-		Assert.Equal(1, Game.Find<Animator>("Player").GetFloat("InputMagnitude"));
+		object parameters = typeof(Animator).GetField("parameters", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Find<Animator>("Player"));
+		Assert.Equal(1f, ((Dictionary<string, object>)parameters)["InputMagnitude"]);
 	}
 
 	[Fact]
