@@ -1192,11 +1192,11 @@ public class GameManager : MonoBehaviour {
 			PlayerPrefs.SetInt("MaxLevels", GlobalInfo.MainGameInfo.currentMission);
 		}
 		
-		StartCoroutine(SceneRestart());
+		StartCoroutine(SceneMenu());
 		ConsoliAds.Instance.ShowAd(0);
 	}
 	
-	IEnumerator SceneRestart()
+	IEnumerator SceneMenu()
 	{
 		yield return new WaitForSeconds(1f);
 		Application.LoadLevel(1);
@@ -1224,21 +1224,21 @@ public class GameManager : MonoBehaviour {
 			if (!finalMission)
 			{
 				GlobalInfo.MainGameInfo.currentMission--;
-				StartCoroutine(SceneMenu());
+				StartCoroutine(SceneRestart());
 			}
 			else
 			{
 				GlobalInfo.MainGameInfo.currentMission = GlobalInfo.MainGameInfo.currentMission;
-				StartCoroutine(SceneMenu());
+				StartCoroutine(SceneRestart());
 			}
 		}
 		else
 		{
-			StartCoroutine(SceneMenu());
+			StartCoroutine(SceneRestart());
 		}
 	}
 	
-	IEnumerator SceneMenu()
+	IEnumerator SceneRestart()
 	{
 		yield return new WaitForSeconds(1f);
 		Application.LoadLevel(3);
@@ -1261,7 +1261,7 @@ public class GameManager : MonoBehaviour {
 		mainUIPanel.SetActive(false);
 		myTouchController.gameObject.SetActive(false);
 		
-		StartCoroutine(SceneMenu());
+		StartCoroutine(SceneRestart());
 	}
 	
 	public void OnFinishText()
