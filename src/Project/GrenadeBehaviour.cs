@@ -17,7 +17,7 @@ public class GrenadeBehaviour : MonoBehaviour {
 
 	void OnCollisionEnter (Collision col) {
 		GlobalInfo.MainGameInfo.fireLaunchedFlag = true;
-		GameObject _Effect = (GameObject)Instantiate (explosion, col.contacts [0].point, Quaternion.identity);
+		Instantiate (explosion, col.contacts [0].point, Quaternion.identity);
 		Collider[] colArr = Physics.OverlapSphere (col.contacts [0].point, 10f);
 		foreach (Collider col_ in colArr) {
 			if (col_.CompareTag ("AIPlayer") || col_.CompareTag ("MainPlayer")) {

@@ -446,15 +446,15 @@ public class GameManager : MonoBehaviour {
 				{
 					if (hitInfo.collider.CompareTag("Sand"))
 					{
-						GameObject hitparticles = (GameObject)Instantiate(concreteImpactParticle, GlobalInfo.MainGameInfo.targetPos + new Vector3(0,0.3f,0), Quaternion.identity);
+						Instantiate(concreteImpactParticle, GlobalInfo.MainGameInfo.targetPos + new Vector3(0,0.3f,0), Quaternion.identity);
 					}
 					if(hitInfo.collider.CompareTag("Metal"))
 					{
-						GameObject hitparticles = (GameObject)Instantiate(metalImpactParticle, GlobalInfo.MainGameInfo.targetPos + new Vector3(0,0.3f,0), Quaternion.identity);
+						Instantiate(metalImpactParticle, GlobalInfo.MainGameInfo.targetPos + new Vector3(0,0.3f,0), Quaternion.identity);
 					}
 					if(hitInfo.collider.CompareTag("Wood"))
 					{
-						GameObject hitparticles = (GameObject)Instantiate(woodImpactParticle, GlobalInfo.MainGameInfo.targetPos + new Vector3(0,0.3f,0), Quaternion.identity);
+						Instantiate(woodImpactParticle, GlobalInfo.MainGameInfo.targetPos + new Vector3(0,0.3f,0), Quaternion.identity);
 					}
 					if (hitInfo.collider.CompareTag("AIPlayer"))
 					{

@@ -55,11 +55,11 @@ public class PlayerBehaviour : MonoBehaviour {
 			{
 			    if(GlobalInfo.MainGameInfo.currentWeaponType != GlobalInfo.WeaponType.Aoc)
 			    {
-			        GameObject cartridge_M4 = (GameObject)Instantiate(mgCatridge,catridge_Pos.position,Quaternion.identity);					
+			        Instantiate(mgCatridge,catridge_Pos.position,Quaternion.identity);					
 			    }
 			    else
 			    {
-			        GameObject cartridge_M4 = (GameObject)Instantiate(mgCatridge,aoc_catridge_Pos.position,Quaternion.identity);					
+			        Instantiate(mgCatridge,aoc_catridge_Pos.position,Quaternion.identity);					
 			    }
 				catridgeTimeCounter = 0.0f;
 			}
