@@ -407,7 +407,7 @@ public class GameManager : MonoBehaviour {
 				{
 					OnShotReleased();
 					GlobalInfo.MainGameInfo.shotPeriod = false;
-					if(GlobalInfo.MainGameInfo.currentMission == 0 && GlobalInfo.MainGameInfo.currentMission == 0)
+					if(GlobalInfo.MainGameInfo.currentMission == 0)
 					{
 						return;
 					}
@@ -1228,7 +1228,6 @@ public class GameManager : MonoBehaviour {
 			}
 			else
 			{
-				GlobalInfo.MainGameInfo.currentMission = GlobalInfo.MainGameInfo.currentMission;
 				StartCoroutine(SceneRestart());
 			}
 		}
