@@ -6,7 +6,7 @@ using GlobalInfo;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameplayTests
 {
 	[Fact]
 	public void SplashOpensTheMainMenu()
